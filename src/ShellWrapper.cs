@@ -1,4 +1,6 @@
+using System;
 using EnvDTE;
+using Microsoft.SqlServer.Management.UI.VSIntegration;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
@@ -33,6 +35,11 @@ namespace ZalriLio.SQLQueryKeeper
             }
 
             return uiHierarchy;
+        }
+
+        private static bool GetWindowFrameAndHierarchy(string filePath, out IVsUIHierarchy uiHierarchy, out IVsWindowFrame windowFrame)
+        {
+            return VsShellUtilities.IsDocumentOpen(ServiceCache.ServiceProvider, filePath, Guid.Empty, out uiHierarchy, out _, out windowFrame);
         }
     }
 }

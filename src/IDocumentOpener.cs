@@ -1,0 +1,7 @@
+namespace ZalriLio.SQLQueryKeeper
+{
+    public interface IDocumentOpener
+    {
+        void OpenDocumentDisconnected(DocumentSnapshot document);
+    }
+}

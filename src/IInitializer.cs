@@ -1,0 +1,7 @@
+namespace ZalriLio.SQLQueryKeeper
+{
+    public interface IInitializer
+    {
+        void Initialize();
+    }
+}

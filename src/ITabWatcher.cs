@@ -1,0 +1,7 @@
+namespace ZalriLio.SQLQueryKeeper
+{
+    public interface ITabWatcher
+    {
+        void BeforeOpenDocument(DocumentSnapshot document);
+    }
+}
