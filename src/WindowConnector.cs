@@ -12,7 +12,7 @@ namespace ZalriLio.SQLQueryKeeper
         /// <summary>
         /// Frame property id used to fetch the editor control hosted in the window.
         /// </summary>
-        private const int EditorControlPropertyId = -3011;
+        private const int EditorControlPropertyId = (int)__VSFPROPID.VSFPROPID_ViewHelper;
 
         public (bool, string) Connect(Window window, ZalrilioUIConnectionGroupInfo connectionInfo, IDbConnection connection)
         {

@@ -20,7 +20,7 @@ namespace StandIns
             Editor = new SqlScriptEditorControl(TextView);
             Editor.CreateControl();
             DocView = Editor;
-            // The doc view and the editor control property (-3011) both give the doc view.
+            // The doc view and the editor control property (VSFPROPID_ViewHelper) both give the doc view.
             Frame = InterfaceStandIn.Create<IVsWindowFrame>(("GetProperty", a => { a[1] = DocView; return 0; }));
             var document = InterfaceStandIn.Create<Document>(("get_FullName", a => path));
             Window = InterfaceStandIn.Create<Window>(("get_Document", a => document));
