@@ -53,10 +53,7 @@ namespace ZalriLio.SQLQueryKeeper
                 return null;
             }
 
-            var guidServiceType = typeof(IVsWindowFrame);
-            var guidInterfaceType = typeof(IVsWindowFrame);
-
-            return GetServiceForSite(objWithSite, guidServiceType, guidInterfaceType) as IVsWindowFrame;
+            return GetServiceForSite(objWithSite, typeof(IVsWindowFrame), typeof(IVsWindowFrame)) as IVsWindowFrame;
         }
 
         private ZalrilioUIConnectionGroupInfo GetConnectionFromDocView(object view)
